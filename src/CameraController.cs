@@ -1,0 +1,38 @@
+using UnityEngine;
+
+public class CameraController : MonoBehaviour
+{
+    public Transform target;
+    [SerializeField]
+    [Range(0, 1)]
+    private float _lerpRate;
+    private float _xRotation;
+    private float _yYRotation;
+
+    private void Rotate(float xMovement, float yMovement)
+    {
+        _xRotation += xMovement;
+        _yYRotation += yMovement;
+    }
+    void Start()
+    {
+        // Unsubscribed in OnDestroy so the static event stops calling into a destroyed camera.
+        InputManager.MouseMoved += Rotate;
+    }
+    void Update()
+    {
+        // Stored input decays toward zero by _lerpRate each frame (0 keeps it, 1 clears it), so
+        // turning eases out after the mouse stops.
+        _xRotation = Mathf.Lerp(_xRotation, 0, _lerpRate);
+        _yYRotation = Mathf.Lerp(_yYRotation, 0, _lerpRate);
+
+
+        transform.eulerAngles += new Vector3(0, _xRotation, 0);
+        // LookAt runs last and sets the rotation to face the target.
+        transform.LookAt(target);
+    }
+    private void OnDestroy()
+    {
+        InputManager.MouseMoved -= Rotate;
+    }
+}
