@@ -384,9 +384,10 @@ namespace UnityEngine
 
         /// <summary>
         /// Fills a component's unset inspector fields of engine, UI and service types with fresh
-        /// objects, as a wired scene file has them. Arrays get four fresh entries.
+        /// objects, as a wired scene file has them. Arrays get four fresh entries. The fresh objects
+        /// are roots of the scene, or children of the given transform.
         /// </summary>
-        public static T Wire<T>(T component) where T : Component
+        public static T Wire<T>(T component, Transform under = null) where T : Component
         {
             for (Type t = component.GetType(); t != null && t.Assembly != typeof(EngineHost).Assembly; t = t.BaseType)
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
@@ -398,10 +399,10 @@ namespace UnityEngine
                     if (ft.IsArray && Wireable(ft.GetElementType()))
                     {
                         Array a = Array.CreateInstance(ft.GetElementType(), 4);
-                        for (int i = 0; i < 4; i++) a.SetValue(Fresh(ft.GetElementType(), label + i), i);
+                        for (int i = 0; i < 4; i++) a.SetValue(Fresh(ft.GetElementType(), label + i, under), i);
                         f.SetValue(component, a);
                     }
-                    else if (Wireable(ft)) f.SetValue(component, Fresh(ft, label));
+                    else if (Wireable(ft)) f.SetValue(component, Fresh(ft, label, under));
                 }
             return component;
         }
@@ -410,7 +411,7 @@ namespace UnityEngine
             typeof(Object).IsAssignableFrom(t) && t.Assembly == typeof(EngineHost).Assembly && !t.IsAbstract && t != typeof(Object)
             && t != typeof(Component) && t != typeof(Behaviour) && t != typeof(MonoBehaviour);
 
-        static object Fresh(Type t, string name)
+        static object Fresh(Type t, string name, Transform under)
         {
             if (!typeof(Component).IsAssignableFrom(t) && t != typeof(GameObject))
             {
@@ -419,6 +420,7 @@ namespace UnityEngine
                 return asset;
             }
             var g = new GameObject(name);
+            if (under != null) g.transform.SetParent(under, false);
             if (t == typeof(GameObject)) return g;
             return g.AddComponent(t);
         }
