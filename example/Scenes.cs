@@ -41,6 +41,13 @@ public static class Scenes
     /// <summary>Boot: the objects kept across scenes, then the car game's home after 1 s.</summary>
     public static void Boot()
     {
+        Managers();
+        Obj("PreLoader").AddComponent<PreLoderManager>().MainMenuLevelName = "Home";
+    }
+
+    /// <summary>The objects kept across scenes: game manager with ads and sounds, achievements.</summary>
+    public static GameManager Managers()
+    {
         GameObject managers = Obj("GameManager");
         var gm = managers.AddComponent<GameManager>();
         gm.gunSName = new[] { "Pistol" };
@@ -50,7 +57,7 @@ public static class Scenes
         EngineHost.Wire(managers.AddComponent<SoundController>(), managers.transform);
         var achievements = Obj("Achievements").AddComponent<Check_Achievements>();
         achievements.profileName = "Player";
-        Obj("PreLoader").AddComponent<PreLoderManager>().MainMenuLevelName = "Home";
+        return gm;
     }
 
     /// <summary>The car game's home menu: MainMenu, the garage and the Arrival level list.</summary>
@@ -59,6 +66,10 @@ public static class Scenes
         Obj("Ads", null, typeof(ChatboostAds), typeof(InterstitialAdTest), typeof(adMobManager), typeof(UnityAdsExample));
         GameObject menu = Obj("MainMenu");
         var mainMenu = EngineHost.Wire(menu.AddComponent<MainMenu>());
+        foreach (GameObject panel in new[] { mainMenu.ExitMenuObj, mainMenu.CashStoreObj, mainMenu.buypromptObj, mainMenu.SettingMenuObj,
+            mainMenu.SelectionMenuObj, mainMenu.ModeMenuObj, mainMenu.LevelPageObj, mainMenu.InfomenuObj, mainMenu.successCoinPromptObj,
+            mainMenu.successPromptUnlockObj, mainMenu.spacialofferSuccess })
+            panel.SetActive(false);
         var carSelect = menu.AddComponent<CarSelect>();
         carSelect.Values = new[] { 0, 1000, 5000, 20000 };
         carSelect.Names = new[] { "Hatchback", "Sedan", "Muv", "Deputy" };
@@ -68,9 +79,10 @@ public static class Scenes
         mainMenu.carselectObj = carSelect;
         var levelSelect = menu.AddComponent<LevelSelect>();
         levelSelect.mainmenuSR = mainMenu;
-        levelSelect.ArrivalLevels = new GameObject[5];
-        levelSelect.LevelNames = new Text[5];
-        for (int i = 0; i < 5; i++)
+        // Arrival levels 0 to 20; an unlock-all purchase unlocks up to 21.
+        levelSelect.ArrivalLevels = new GameObject[21];
+        levelSelect.LevelNames = new Text[21];
+        for (int i = 0; i < 21; i++)
         {
             // Children 1 and 2 are the open and locked faces, 6 to 8 the stars.
             GameObject button = UI("Level" + (i + 1), null, typeof(Image));
@@ -79,6 +91,8 @@ public static class Scenes
             levelSelect.LevelNames[i] = button.transform.GetChild(0).GetComponent<Text>();
         }
         EngineHost.Wire(levelSelect);
+        levelSelect.coinPromptObj.SetActive(false);
+        levelSelect.LoadingMenuObj.SetActive(false);
         mainMenu.levelSelObj = levelSelect;
     }
 
