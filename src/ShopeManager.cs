@@ -142,7 +142,7 @@ public class ShopeManager : MonoBehaviour
     {
 
         PlayerPrefHelper.setUnlockFullGame();
-        PlayerPrefHelper.setModeUnlocked(PlayerPrefHelper.MODE_SHOOTER);
+        PlayerPrefHelper.setModeUnlocked(PlayerPrefHelper.MODE_BAR_EDITION);
         PlayerPrefHelper.setLevelUnLocked(PlayerPrefHelper.MODE_SHOOTER, 20);
         PlayerPrefHelper.setLevelUnLocked(PlayerPrefHelper.MODE_BAR_EDITION, 20);
 
@@ -194,6 +194,7 @@ public class ShopeManager : MonoBehaviour
     }
     public void unlock_BarEdition()
     {
+        PlayerPrefHelper.setModeUnlocked(PlayerPrefHelper.MODE_BAR_EDITION);
         _modeSelection.OnEnable();
     }
 
