@@ -196,7 +196,7 @@ public static class Scenes
 
         var swipe = playerObject.AddComponent<SwipeRotation>();
         swipe.targetPlayer = playerObject.transform;
-        swipe.minX = -30; swipe.maxX = 30; swipe.minY = -60; swipe.maxY = 60;
+        swipe.minX = -30; swipe.maxX = 30; swipe.minY = 300; swipe.maxY = 60;
 
         for (int i = 0; i < 3; i++)
         {

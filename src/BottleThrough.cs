@@ -22,6 +22,7 @@ public class BottleThrough : MonoBehaviour
         rigiBody.AddForce(transform.forward * force, ForceMode.Impulse);
         isThrough = true;
         y = v.y;
+        StartCoroutine(throughBottle(2));
     }
 
     // Update is called once per frame

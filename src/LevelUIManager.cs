@@ -366,8 +366,7 @@ public class LevelUIManager : MonoBehaviour
        
         SceneManager.UnloadSceneAsync(SceneManager.GetSceneAt(1));
 
-        // Always reloads a Mode2 level, whatever the current mode.
-        SceneManager.LoadScene("Mode2Level" + PlayerPrefs.GetInt(PlayerPrefHelper.CURRENT_LEVEL), LoadSceneMode.Additive);
+        SceneManager.LoadScene("Mode" + PlayerPrefs.GetInt(PlayerPrefHelper.CURRENT_MODE) + "Level" + PlayerPrefs.GetInt(PlayerPrefHelper.CURRENT_LEVEL), LoadSceneMode.Additive);
         LevelCompletePanel.SetActive(false);
         // The pause panel was open, so this toggle resumes time and restores the music volume.
         pauseOrResume();
@@ -482,6 +481,7 @@ public class LevelUIManager : MonoBehaviour
             if(starCounter > minStar)
             {
                 congoMode2UnlockPanel.SetActive(true);
+                PlayerPrefHelper.setModeUnlocked(PlayerPrefHelper.MODE_BAR_EDITION);
             }
         }
 

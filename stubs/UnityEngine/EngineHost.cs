@@ -67,6 +67,7 @@ namespace UnityEngine
             AudioListener.pause = false; AudioListener.volume = 1;
             Social.Reset();
             Gizmos.Reset();
+            global::Vibration.calls = 0;
             UnityEngine.Advertisements.Advertisement.Reset();
             UnityEngine.EventSystems.EventSystem.current = null;
         }

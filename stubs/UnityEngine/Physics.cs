@@ -77,6 +77,7 @@ namespace UnityEngine
         public float mass = 1f;
         public bool isKinematic, useGravity = true, freezeRotation;
         public RigidbodyConstraints constraints;
+        internal override void OnCloned() => velocity = angularVelocity = Vector3.zero;
 
         public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force) => velocity += Change(force, mode);
         public void AddTorque(Vector3 torque, ForceMode mode = ForceMode.Force) => angularVelocity += Change(torque, mode);
