@@ -247,8 +247,6 @@ namespace UnityEngine
     {
         public Vector3 min, max;
         public Bounds(Vector3 center, Vector3 size) { min = center - size / 2; max = center + size / 2; }
-        public Vector3 center => (min + max) / 2;
-        public Vector3 size => max - min;
         public void Encapsulate(Vector3 p) { min = Vector3.Min(min, p); max = Vector3.Max(max, p); }
         public bool Contains(Vector3 p) => p.x >= min.x && p.x <= max.x && p.y >= min.y && p.y <= max.y && p.z >= min.z && p.z <= max.z;
         public Vector3 ClosestPoint(Vector3 p) => Vector3.Max(min, Vector3.Min(max, p));
