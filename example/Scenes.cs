@@ -109,14 +109,16 @@ public static class Scenes
         var levels = grid.AddComponent<LevelSelection>();
         levels.mode1 = UI("Mode1Levels", grid.transform);
         levels.mode2 = UI("Mode2Levels", grid.transform);
-        Transform cards = UI("Cards", levels.mode1.transform).transform;
-        UI("Cards", levels.mode2.transform);
-        for (int i = 1; i <= 20; i++)
+        foreach (GameObject mode in new[] { levels.mode1, levels.mode2 })
         {
-            GameObject card = UI("Level" + i, cards);
-            Transform stars = UI("Stars", UI("BottomPanel", card.transform).transform).transform;
-            for (int s = 0; s < 3; s++) UI("Star" + s, stars, typeof(Image)).SetActive(false);
-            UI("LevelLocked", card.transform);
+            Transform cards = UI("Cards", mode.transform).transform;
+            for (int i = 1; i <= 20; i++)
+            {
+                GameObject card = UI("Level" + i, cards);
+                Transform stars = UI("Stars", UI("BottomPanel", card.transform).transform).transform;
+                for (int s = 0; s < 3; s++) UI("Star" + s, stars, typeof(Image)).SetActive(false);
+                UI("LevelLocked", card.transform);
+            }
         }
         EngineHost.Wire(levels);
         EngineHost.Wire(manager);

@@ -56,10 +56,7 @@ public class LevelSelection : MonoBehaviour
 
     public void OnEnable()
     {
-        // This runs on every enable. CURRENT_MODE is reset to the shooter mode just below, before
-        // the switch reads it.
         PlayerPrefHelper.setLevelUnLocked(1, 1);
-        PlayerPrefs.SetInt(PlayerPrefHelper.CURRENT_MODE, PlayerPrefHelper.MODE_SHOOTER);
 
         int stars =0;
 
@@ -103,7 +100,7 @@ public class LevelSelection : MonoBehaviour
                 allLevels = getFirstChildren(mode2.transform.GetChild(0));
                 Debug.Log(allLevels);
                 stars = 0;
-                for (int i = 0; i < PlayerPrefHelper.getLevelUnlocked(PlayerPrefHelper.MODE_SHOOTER); i++)
+                for (int i = 0; i < PlayerPrefHelper.getLevelUnlocked(PlayerPrefHelper.MODE_BAR_EDITION); i++)
                 {
                     stars = stars + PlayerPrefHelper.getLevelStar(PlayerPrefHelper.MODE_BAR_EDITION, (i + 1));
                 }

@@ -300,6 +300,48 @@ public class TrainingMenuTests : EngineTest
         Assert.True(grid.UnlockFullGame.activeSelf);
     }
 
+    [Fact]
+    public void ChosenModeTwoShowsItsOwnGridAndStartsItsOwnLevels()
+    {
+        EngineHost.RegisterScene("Mode2", Scenes.ModeUI);
+        PlayerPrefHelper.setLevelUnLocked(2, 3);
+        PlayerPrefHelper.setLevelStar(2, 1, 2);
+        PlayerPrefHelper.setLevelStar(2, 2, 1);
+        PlayerPrefHelper.setLevelStar(2, 3, 3);
+        MainMenuManager menu = Menu();
+        var grid = Find<LevelSelection>();
+        menu.OpenModeSelection();
+        menu.OpneLevelSelection(2);
+        Assert.False(menu.LeveSelectionCanvas.activeSelf);
+        Assert.Equal(1, PlayerPrefs.GetInt(PlayerPrefHelper.CURRENT_MODE));
+
+        PlayerPrefHelper.setModeUnlocked(2);
+        menu.OpneLevelSelection(2);
+        Assert.True(grid.mode2.activeSelf);
+        Assert.False(grid.mode1.activeSelf);
+        Assert.Equal(grid.mode2.transform.GetChild(0), grid.allLevels[0].parent);
+        Assert.False(grid.allLevels[2].Find("LevelLocked").gameObject.activeSelf);
+        Assert.True(grid.allLevels[3].Find("LevelLocked").gameObject.activeSelf);
+        Assert.True(grid.allLevels[2].Find("BottomPanel/Stars").GetChild(2).gameObject.activeSelf);
+        Assert.False(grid.allLevels[1].Find("BottomPanel/Stars").GetChild(1).gameObject.activeSelf);
+        Assert.Equal("6", grid.StarText.text);
+
+        menu.OpenModeSelection();
+        menu.OpneLevelSelection(1);
+        Assert.True(grid.mode1.activeSelf);
+        Assert.False(grid.mode2.activeSelf);
+        Assert.Equal(grid.mode1.transform.GetChild(0), grid.allLevels[0].parent);
+
+        menu.OpenModeSelection();
+        menu.OpneLevelSelection(2);
+        menu.Level(2);
+        menu.extraCoin(false);
+        EngineHost.Run(1.6f);
+        Assert.Equal("Mode2", SceneManager.GetSceneAt(0).name);
+        EngineHost.Run(1.6f);
+        Assert.Equal("Mode2Level2", SceneManager.GetSceneAt(1).name);
+    }
+
     // T6
     [Fact]
     public void ExtraCoinsComeOnlyAfterTheRewardedAdThenTheModeLoads()
