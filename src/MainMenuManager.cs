@@ -251,6 +251,20 @@ public class MainMenuManager : MonoBehaviour
     }
     public void GunUpgrade()
     {
+        GunSelection gunSelection = FindObjectOfType<GunSelection>();
+        Gun gun = gunSelection.allGuns[gunSelection.currentGunSelection];
+        int index = PlayerPrefHelper.getGunUpgradeIndex(gun.GunName);
+        if (gun.UpgradesMoney[index] <= PlayerPrefHelper.getGameMoney())
+        {
+            PlayerPrefHelper.setGameMoney(PlayerPrefHelper.getGameMoney() - gun.UpgradesMoney[index]);
+            PlayerPrefHelper.setGunUpgradeIndex(gun.GunName, index + 1);
+            PlayerPrefs.SetInt(PlayerPrefHelper.Professional_Skills_enhancement_counter, PlayerPrefs.GetInt(PlayerPrefHelper.Professional_Skills_enhancement_counter) + 1);
+            gunSelection._upgradeSystem.gunChange();
+        }
+        else
+        {
+            gunSelection.NotEnoughMoney_Prompt.SetActive(true);
+        }
     }
     public void OpenMainMenu()
     {

@@ -509,6 +509,33 @@ public class TrainingMenuTests : EngineTest
         Assert.False(menu.upgradeAmountUi.activeSelf);
     }
 
+    [Fact]
+    public void UpgradeButtonSpendsTheNextPriceRaisesTheGunAndCountsTheUpgrade()
+    {
+        MainMenuManager menu = Menu();
+        var shop = new Shop(menu);
+        shop.all[0].UpgradesMoney = new[] { 300, 700 };
+        PlayerPrefHelper.setGameMoney(200);
+        shop.Press(0);
+        menu.GunUpgrade();
+        Assert.True(shop.guns.NotEnoughMoney_Prompt.activeSelf);
+        Assert.Equal(200, PlayerPrefHelper.getGameMoney());
+        Assert.Equal(0, PlayerPrefHelper.getGunUpgradeIndex("Gun0"));
+
+        PlayerPrefHelper.setGameMoney(1000);
+        menu.GunUpgrade();
+        Assert.Equal(700, PlayerPrefHelper.getGameMoney());
+        Assert.Equal(1, PlayerPrefHelper.getGunUpgradeIndex("Gun0"));
+        Assert.Equal("8", menu.capacityValue.text);
+        Assert.Equal("700", menu.upgradeAmount.text);
+        menu.GunUpgrade();
+        Assert.Equal(0, PlayerPrefHelper.getGameMoney());
+        Assert.Equal(2, PlayerPrefHelper.getGunUpgradeIndex("Gun0"));
+        Assert.Equal(2, PlayerPrefs.GetInt(PlayerPrefHelper.Professional_Skills_enhancement_counter));
+        Assert.False(menu.UpgradeButton.activeSelf);
+        Assert.False(menu.upgradeAmountUi.activeSelf);
+    }
+
     // T10
     [Fact]
     public void FreeCoinsCountUpAfterTheAdAndAreSavedOnlyAtTheEnd()
