@@ -37,8 +37,8 @@ public class ExplosionBottle : MonoBehaviour
         // still reachable within this call.
         Destroy(standerBottle);
         GameObject crackedBottle = Instantiate(crackedBottlePrefab, crackedBottleParent);
-        // Sound plays only when the stored preference is exactly 1.
-        if (PlayerPrefs.GetInt(PlayerPrefHelper.IS_SOUND_ON) == 1)
+        // Sound plays when the stored preference is 1; a missing key counts as on.
+        if (PlayerPrefs.GetInt(PlayerPrefHelper.IS_SOUND_ON, 1) == 1)
         {
             crackedBottle.GetComponent<AudioSource>().Play();
         }

@@ -315,8 +315,9 @@ public class LevelManager : MonoBehaviour
     }
     public void ContinueWithHumanKilled()
     {
-        // peopleForRevive must be set by other code before this is called, or it throws.
-        peopleForRevive.SetActive(true);
+        // A gas cylinder's fail has no bystander to revive.
+        if (peopleForRevive != null)
+            peopleForRevive.SetActive(true);
         isHumanKilledContinue = true;
     }
     public IEnumerator BulletOver(float time)

@@ -119,7 +119,7 @@ public class LevelUIManager : MonoBehaviour
             MusicAudio.SetActive(true);
             MusicImage.sprite = MusicSpriteOn;
         }
-        if (PlayerPrefs.GetInt(PlayerPrefHelper.IS_VIBRATION_ON) == 0)
+        if (PlayerPrefs.GetInt(PlayerPrefHelper.IS_VIBRATION_ON, 1) == 0)
         {
             VibrationImage.sprite = VibrationSpriteOff;
         }

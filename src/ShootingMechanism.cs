@@ -196,7 +196,8 @@ public class ShootingMechanism : MonoBehaviour
     }
     private void RayCastShoot()
     {
-        Vibration.Vibrate(60);
+        if (PlayerPrefs.GetInt(PlayerPrefHelper.IS_VIBRATION_ON, 1) == 1)
+            Vibration.Vibrate(60);
         currentRecoilTime = gun.RecoilTime;
         currentMagazineSize--;
         gun.GunMazeParticle.Play(true);
@@ -320,7 +321,8 @@ public class ShootingMechanism : MonoBehaviour
 
     private void BulletThroughShoot()
     {
-        Vibration.Vibrate(60);
+        if (PlayerPrefs.GetInt(PlayerPrefHelper.IS_VIBRATION_ON, 1) == 1)
+            Vibration.Vibrate(60);
         currentRecoilTime = gun.RecoilTime;
         currentMagazineSize--;
         gun.GunMazeParticle.Play(true);

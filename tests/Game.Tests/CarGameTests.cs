@@ -457,6 +457,7 @@ public class CarGameTests : EngineTest
 
         Point(manager, 1, 0).SendMessage("OnTriggerEnter", car);
         Assert.True(Point(manager, 1, 0).ischecked);
+        Assert.Equal(SoundController.Static.CheckPointSound, Assert.Single(SoundController.Static.audioSources[0].played));
         Assert.False(Point(manager, 1, 0).GetComponent<MeshRenderer>().enabled);
         Assert.False(manager.checkPointBG.transform.GetChild(5).gameObject.activeSelf);
         Point(manager, 1, 1).GetComponent<MeshRenderer>().enabled = false;

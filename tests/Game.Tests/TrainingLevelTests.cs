@@ -117,7 +117,7 @@ public class TrainingLevelTests : EngineTest
         Assert.Equal(1, Vibration.calls);
         Assert.Equal("Shoot", gun.animatorController.currentState);
         Assert.True(bottles[1].GetComponent<ExplosionBottle>().particles.isPlaying);
-        Assert.Single(bottles[1].transform.Find("Shards").GetComponentsInChildren<AudioSource>());
+        Assert.True(Assert.Single(bottles[1].transform.Find("Shards").GetComponentsInChildren<AudioSource>()).isPlaying);
         Player.LookAt(bottles[0].transform.GetChild(0).position);
         Fire();
         Assert.Equal(5, level.leftBullets);
@@ -222,6 +222,16 @@ public class TrainingLevelTests : EngineTest
         EngineHost.Run(2f);
         Assert.True(Ui.HumanKilledPanel.activeSelf);
         Assert.Equal(0f, Time.timeScale);
+
+        Ui.countinue(3);
+        EngineHost.Frame();
+        Assert.Empty(EngineHost.Errors);
+        Assert.False(Ui.HumanKilledPanel.activeSelf);
+        Assert.Equal(1f, Time.timeScale);
+        level.StartCoroutine(level.HumanKilled(0));
+        EngineHost.Frame();
+        Assert.True(Ui.HumanKilledPanel.activeSelf);
+        Assert.False(Ui.HumanKilledContinueButton.activeSelf);
     }
 
     [Fact]
@@ -407,6 +417,18 @@ public class TrainingLevelTests : EngineTest
         ui.ReTry();
         ui.ReTry();
         Assert.Equal(1, Find<ChatboostAds>().shown);
+    }
+
+    [Fact]
+    public void VibrationIconStartsOnAndItsSwitchStopsTheShotsVibrating()
+    {
+        StartLevel();
+        Assert.Equal(Ui.VibrationSprirteOn, Ui.VibrationImage.sprite);
+        Miss();
+        Assert.Equal(1, Vibration.calls);
+        Ui.VibrationOnOff();
+        Miss();
+        Assert.Equal(1, Vibration.calls);
     }
 
     [Fact]
