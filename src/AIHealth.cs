@@ -45,9 +45,11 @@ public class AIHealth : MonoBehaviour
                     healthObj.transform.localScale = new Vector3(healthObj.transform.localScale.x - temp, healthObj.transform.localScale.y, healthObj.transform.localScale.z);
                 }
             }
-            else
+            // An emptied bar is hidden below, so later hits on a wrecked car are ignored.
+            else if (healthObj.activeSelf)
             {
                 healthObj.transform.localScale = new Vector3(0, healthObj.transform.localScale.y, healthObj.transform.localScale.z);
+                healthObj.SetActive(false);
                 particleObj.transform.position = healthObj.transform.root.position;
                 particleObj.transform.parent = healthObj.transform.root;
                 totalCrashes++;

@@ -106,6 +106,10 @@ public class BarTander : MonoBehaviour
         if (change != animationType)
         {
             animationType = change;
+            // The previous state's props are put away before the new state switches on its own;
+            // props a scene leaves unset are skipped.
+            foreach (GameObject prop in new[] { Bottle1, Bottle2, Bottle3, Bottle4, BottleWalk, Glass1, Glass2, Tray })
+                if (prop != null) prop.SetActive(false);
             playAnimation();
         }
     }

@@ -27,8 +27,9 @@ public class CameraController : MonoBehaviour
         _yYRotation = Mathf.Lerp(_yYRotation, 0, _lerpRate);
 
 
-        transform.eulerAngles += new Vector3(0, _xRotation, 0);
-        // LookAt runs last and sets the rotation to face the target.
+        // The camera circles the target by the stored input, and LookAt then turns it to face the
+        // target.
+        transform.RotateAround(target.position, Vector3.up, _xRotation);
         transform.LookAt(target);
     }
     private void OnDestroy()

@@ -32,9 +32,9 @@ public class GameManager : MonoBehaviour
 			return;
 		_Instance = this;
 		DontDestroyOnLoad(_Instance); 
-	    firstTimeOnly();
 		if(isDevelopmentBuild)
 			PlayerPrefs.DeleteAll();
+	    firstTimeOnly();
 	}
 
 	void firstTimeOnly()
@@ -47,7 +47,7 @@ public class GameManager : MonoBehaviour
 		}
 
 		// This runs once per install, since the flag is set before any content is unlocked;
-		// DeleteAll in a development build clears it again.
+		// DeleteAll in a development build clears it first, so there it runs every launch.
 		if(PlayerPrefs.GetInt (PlayerPrefHelper.IS_FIRST_TIME_OPEN) == 0)
 		{
             Debug.Log("1232342342314");

@@ -49,6 +49,7 @@ public class HumanAI : MonoBehaviour
 			{
 				// loop road
 				currentPoint = 1;
+				newRot = Quaternion.LookRotation(allwayPOints[currentPoint].position - transform.position);
 			}
 		}
 		// move

@@ -189,12 +189,11 @@ public class LevelSelection : MonoBehaviour
     }
 
     /// <summary>
-    /// Returns only direct children. GetComponentsInChildren skips inactive objects, so an inactive
-    /// child leaves a null slot at the end of the array.
+    /// Returns only direct children, inactive ones included, so the array has no null slot.
     /// </summary>
     RectTransform[] getFirstChildren(Transform parent)
     {
-        RectTransform[] rts = parent.GetComponentsInChildren<RectTransform>();
+        RectTransform[] rts = parent.GetComponentsInChildren<RectTransform>(true);
 
         RectTransform[] children = new RectTransform[parent.childCount];
 

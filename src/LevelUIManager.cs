@@ -62,7 +62,7 @@ public class LevelUIManager : MonoBehaviour
     private int continueButtonType = 0;
     private bool isRewardedAd = false;
     public static int counter1 = 0;
-    int achivementShooterFullStreakCounter = 1;
+    int achivementShooterFullStreakCounter = 0;
     [Header("minStarNeedToUnlockMode2")]
     public int minStar = 35;
 

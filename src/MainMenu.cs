@@ -1013,10 +1013,12 @@ public class MainMenu : MonoBehaviour
 		     }
 			 else
 			 {
-				// Sign-in is retried here; the callback overwrites the labels even if
-				// authentication failed, and the achievements UI is not opened afterwards.
+				// Sign-in is retried here; the callback writes the labels only after a successful
+				// sign-in, and the achievements UI is not opened afterwards.
 				Social.localUser.Authenticate ((bool success) =>
 			                               {
+					if (!success)
+						return;
 					HomeusernameTxt.text = Social.localUser.userName;
 					
 					MissionusernameTxt.text = Social.localUser.userName;

@@ -379,8 +379,9 @@ public class MainMenuManager : MonoBehaviour
         int level = PlayerPrefs.GetInt(PlayerPrefHelper.CURRENT_LEVEL);
         if (isYes)
         {
-            // The handler detaches itself in ShowExtraAdCallBack. If the ad never finishes, the
-            // subscription stays and the level does not load from here.
+            // The handler detaches itself in ShowExtraAdCallBack. One left by an ad that never
+            // finished is removed first, so a later ad pays and loads once.
+            AdManager._Instance.AdShown -= ShowExtraAdCallBack;
             AdManager._Instance.AdShown += ShowExtraAdCallBack;
             AdManager._Instance.ShowRewardedAd();
         }

@@ -6,7 +6,7 @@ using UnityEngine.SceneManagement;
 public class PreLoderManager : MonoBehaviour
 {
     public string MainMenuLevelName = "MainMenu";
-    public float splashScreenTime;
+    public float splashScreenTime = 1;
     void Start()
     {
         StartCoroutine(LoadLevel());
@@ -14,7 +14,7 @@ public class PreLoderManager : MonoBehaviour
 
     IEnumerator LoadLevel()
     {
-        yield return new WaitForSeconds(1);
+        yield return new WaitForSeconds(splashScreenTime);
         // The scene must be in Build Settings; loading it unloads this scene.
         SceneManager.LoadScene(MainMenuLevelName);
     }

@@ -90,6 +90,7 @@ public class Ragdoll_Script : MonoBehaviour
             if (rb.gameObject != gameObject)
             {
                 rb.useGravity = false;
+                rb.isKinematic = true;
                 // Limbs become triggers so they do not push against each other while animated.
                 rb.GetComponent<Collider>().isTrigger = true;
             }
@@ -99,14 +100,18 @@ public class Ragdoll_Script : MonoBehaviour
     }
 
     /// <summary>
-    /// Restores the starting pose and animation, then returns the limbs to trigger mode.
+    /// Restores the starting pose and animation, undoes EnableRagdoll's root changes, then returns
+    /// the limbs to trigger mode.
     /// </summary>
     public void ResetCharacter()
     {
         transform.position = initPos;
         transform.localEulerAngles = initRot;
         thisAnime.enabled = true;
-        thisAnime.Play("Walk");
+        thisAnime.Play("Walking");
+        thisCollider.enabled = true;
+        thisRB.isKinematic = true;
+        thisRB.useGravity = false;
         DisableRagdoll();
     }
   

@@ -424,7 +424,7 @@ public class ShootingMechanism : MonoBehaviour
             Debug.Log("Bullet hit the target" + slowMotionCamera.gameObject.name);
             manager.bottleShoot();
             Destroy(bullet);
-            Destroy(targetBottle,1f); 
+            Destroy(targetBottle.transform.parent.gameObject,1f); 
             
         }
     }

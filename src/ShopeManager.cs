@@ -85,7 +85,7 @@ public class ShopeManager : MonoBehaviour
             }
             else
             {
-                // Coins are only saved here, when the count reaches the target.
+                // The grant saved the target already; this saves it again and shows it exactly.
                 PlayerPrefHelper.setGameMoney(updateGameMoney);
                 gameMoneyText.text = updateGameMoney + "";
                 isUpdateGameMoney = false;
@@ -109,6 +109,8 @@ public class ShopeManager : MonoBehaviour
         V = true;
         currentGameMoney = PlayerPrefHelper.getGameMoney();
         updateGameMoney = currentGameMoney + money;
+        // Saved at once, so a later grant or a closed game during the count-up loses nothing.
+        PlayerPrefHelper.setGameMoney(updateGameMoney);
         // Step is about 1% of the amount, at least 1. Adding 1000 counts in steps of 10, and
         // adding 50 counts in steps of 1 over 50 frames.
         IncrementRatio = Mathf.Max(1, (updateGameMoney - currentGameMoney) / 100);
@@ -203,6 +205,7 @@ public class ShopeManager : MonoBehaviour
         isUpdateGameMoney = true;
         currentGameMoney = PlayerPrefHelper.getGameMoney();
         updateGameMoney = currentGameMoney + freeCoinAds;
+        PlayerPrefHelper.setGameMoney(updateGameMoney);
         IncrementRatio = Mathf.Max(1, (updateGameMoney - currentGameMoney) / 100);
 
         AdManager._Instance.AdShown -= adShown;

@@ -32,11 +32,11 @@ public class SwipeRotation : TouchLogic
 
         // When minY > maxY the yaw range crosses 0/360. Adding 360 to maxY and to y makes it
         // continuous. For minY 300 and maxY 60 the range becomes 300..420, and a start yaw of 10
-        // becomes 370.
+        // becomes 370, while one of 320 stays.
         if (minY > maxY)
         {
             maxY = maxY + 360;
-            yy=y = y + 360;
+            yy=y = y < minY ? y + 360 : y;
             isMinisMax = true;
         }
         Debug.Log("start after y value" + y);

@@ -30,11 +30,11 @@ public class SwipeRotationGun : TouchLogic
         _reloadGun = FindObjectOfType<ReloadGunUI>();
 
         // When minY > maxY, yaw is shifted by 360 so the wrapped range is continuous. For example,
-        // 300..60 becomes 300..420.
+        // 300..60 becomes 300..420, and only a start yaw below minY is shifted into it.
         if (minY > maxY)
         {
             maxY = maxY + 360;
-            yy = y = y + 360;
+            yy = y = y < minY ? y + 360 : y;
             isMinisMax = true;
         }
         Debug.Log("start after y value" + y);

@@ -531,6 +531,9 @@ public class CarGameTests : EngineTest
         Assert.Equal(bars[0].transform.root, health.particleObj.transform.parent);
         Assert.Equal(4, PlayerPrefs.GetInt("ArrivalLevelNum"));
         Assert.Single(SoundController.Static.audioSources[0].played);
+        health.setHealthBar(2, bars[0]);
+        Assert.Equal(1, AIHealth.totalCrashes);
+        Assert.Single(SoundController.Static.audioSources[0].played);
     }
 
     [Fact]

@@ -552,6 +552,16 @@ public class TrainingLevelTests : EngineTest
         EngineHost.Run(1f);
         Assert.Equal(60f, Player.eulerAngles.y, 1);
         Assert.Equal(30f, Player.eulerAngles.x, 1);
+
+        var upper = Add<SwipeRotation>("UpperAim");
+        upper.targetPlayer = upper.transform;
+        upper.transform.eulerAngles = new Vector3(0, 320, 0);
+        upper.minX = -30; upper.maxX = 30; upper.minY = 300; upper.maxY = 60;
+        Input.touches.Add(new Touch { phase = TouchPhase.Moved, deltaPosition = new Vector2(10, 0) });
+        EngineHost.Frame(0.1f);
+        Input.touches.Clear();
+        EngineHost.Run(1f);
+        Assert.Equal(330f, upper.transform.eulerAngles.y, 0);
     }
 
     [Fact]
@@ -569,6 +579,16 @@ public class TrainingLevelTests : EngineTest
         events.SetSelectedGameObject(null);
         EngineHost.Run(1f);
         Assert.Equal(60f, aim.transform.eulerAngles.y, 0);
+
+        var upper = Add<SwipeRotationGun>("UpperAim");
+        upper.targetPlayer = upper.transform;
+        upper.transform.eulerAngles = new Vector3(0, 320, 0);
+        upper.minX = -30; upper.maxX = 30; upper.minY = 300; upper.maxY = 60;
+        Input.axes["Mouse X"] = 0.5f;
+        EngineHost.Frame(0.1f);
+        Input.mouseButtons[0] = false;
+        EngineHost.Run(1f);
+        Assert.Equal(330f, upper.transform.eulerAngles.y, 0);
     }
 
     [Fact]
@@ -584,7 +604,8 @@ public class TrainingLevelTests : EngineTest
         Input.axes["Mouse X"] = 2;
         EngineHost.Frame();
         Assert.Equal(2f, moved);
-        Assert.Equal(45f, camera.transform.eulerAngles.y, 2);
+        Assert.Equal(47f, camera.transform.eulerAngles.y, 2);
+        Assert.Equal(50f, (camera.target.position - camera.transform.position).sqrMagnitude, 2);
     }
 
     // T19
@@ -708,8 +729,12 @@ public class TrainingLevelTests : EngineTest
         walker.transform.position = Vector3.zero;
         walker.ResetCharacter();
         Assert.Equal(new Vector3(1, 0, 2), walker.transform.position);
-        Assert.Equal("Walk", walker.GetComponent<Animator>().currentState);
+        Assert.Equal("Walking", walker.GetComponent<Animator>().currentState);
         Assert.True(leg.GetComponent<Collider>().isTrigger);
+        Assert.True(leg.isKinematic);
+        Assert.True(walker.GetComponent<CapsuleCollider>().enabled);
+        Assert.True(walker.GetComponent<Rigidbody>().isKinematic);
+        Assert.False(walker.GetComponent<Rigidbody>().useGravity);
     }
 
     [Fact]

@@ -298,6 +298,12 @@ public class TrainingMenuTests : EngineTest
         Assert.Equal(2, PlayerPrefs.GetInt("UnlockAllTraingLevel"));
         Assert.Equal(2, PlayerPrefs.GetInt("RemoveAds"));
         Assert.True(grid.UnlockFullGame.activeSelf);
+
+        cards[4].gameObject.SetActive(false);
+        cards[4].Find("LevelLocked").gameObject.SetActive(true);
+        grid.OnEnable();
+        Assert.Equal(cards, Array.ConvertAll(grid.allLevels, c => (Transform)c));
+        Assert.False(cards[4].Find("LevelLocked").gameObject.activeSelf);
     }
 
     [Fact]
@@ -353,6 +359,8 @@ public class TrainingMenuTests : EngineTest
         Assert.True(menu.extraCoinPrompt.activeSelf);
         menu.extraCoin(true);
         Assert.False(menu.extraCoinPrompt.activeSelf);
+        menu.Level(3);
+        menu.extraCoin(true);
         Assert.Equal(100, PlayerPrefHelper.getGameMoney());
         EngineHost.Frame();
         Assert.Equal(600, PlayerPrefHelper.getGameMoney());
@@ -538,7 +546,7 @@ public class TrainingMenuTests : EngineTest
 
     // T10
     [Fact]
-    public void FreeCoinsCountUpAfterTheAdAndAreSavedOnlyAtTheEnd()
+    public void FreeCoinsAreSavedAtOnceAndCountUpAfterTheAd()
     {
         var shop = new Shop(Menu());
         shop.store.freeCoinAds = 1000;
@@ -546,16 +554,16 @@ public class TrainingMenuTests : EngineTest
         shop.store.freeCoinWatchAds();
         EngineHost.Frame();
         for (int i = 0; i < 50; i++) EngineHost.Frame();
-        Assert.Equal(200, PlayerPrefHelper.getGameMoney());
+        Assert.Equal(1200, PlayerPrefHelper.getGameMoney());
         Assert.Equal("700", shop.store.gameMoneyText.text);
         Assert.Single(shop.store._audio.played);
-        EngineHost.Run(2f, 1f / 30f);
-        Assert.Equal(1200, PlayerPrefHelper.getGameMoney());
-        Assert.Equal("1200", shop.store.gameMoneyText.text);
 
         shop.store.coinAdd(50);
         EngineHost.Frame();
         Assert.Equal("1201", shop.store.gameMoneyText.text);
+        EngineHost.Run(2f, 1f / 30f);
+        Assert.Equal(1250, PlayerPrefHelper.getGameMoney());
+        Assert.Equal("1250", shop.store.gameMoneyText.text);
     }
 
     [Fact]
