@@ -13,16 +13,16 @@ public class ShootingMechanism : MonoBehaviour
     public Camera slowMotionCamera;
     public LevelManager manager;
     public AudioManager audioManager;
-    [HeaderAttribute("Slow Motion Effect")]
+    [Header("Slow Motion Effect")]
     public float slowMotionTime;
     public float bulletMovementTime;
-    [Tooltip("Minimum time where slow Motion effect is not required"), RangeAttribute(2, 100)]
+    [Tooltip("Minimum time where slow Motion effect is not required"), Range(2, 100)]
     public float minimumSlowMotionDistance;
     public GameObject canvasUI;
     public Transform bulletSpownPoint;
-    [HeaderAttribute("Shooting Type")]
+    [Header("Shooting Type")]
     public bool isAutoReload;
-    [HeaderAttribute("Shoot Through Bullet")]
+    [Header("Shoot Through Bullet")]
     public int displacementBullet = 1;
     public float bulletHitAccuracyConstant = 1.6f;
     public bool isRayCastShoot = true;

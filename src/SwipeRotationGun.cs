@@ -8,7 +8,7 @@ using UnityEngine.EventSystems;
 /// </summary>
 public class SwipeRotationGun : TouchLogic
 {
-    [HeaderAttribute("Camera Range")]
+    [Header("Camera Range")]
     public float minX, maxX, minY, maxY;
     public Transform targetPlayer;
     public float SwipeRotateSpeed = 5.0F;
@@ -16,7 +16,7 @@ public class SwipeRotationGun : TouchLogic
     float x, y, xx, yy;
     ReloadGunUI _reloadGun;
     bool isMinisMax;
-    [HeaderAttribute("Accelometer Values")]
+    [Header("Accelometer Values")]
     public float AccelometerRotationSpeed = 10.0F;
     float AccelerometerUpdateInterval = 1.0f / 100.0f;
     float LowPassKernelWidthInSeconds = 1.0f / 1000.0f;
