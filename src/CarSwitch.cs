@@ -9,8 +9,7 @@ public class CarSwitch : MonoBehaviour
 	public void CurrentCarActive(int current)
 	{
 		int num = 0;
-		Transform[] cars = Cars;
-		foreach (Transform obj in cars)
+		foreach (Transform obj in Cars)
 		{
 			if (current == num)
 			{

@@ -101,7 +101,7 @@ public class GameManager : MonoBehaviour
     public void CloseLodingImage()
     {
         loadingImage.SetActive(false);
-        isLoading = false; ;
+        isLoading = false;
     }
     IEnumerator closeLodingScreen(float time)
     {

@@ -211,8 +211,7 @@ public class LevelManager : MonoBehaviour
     {
         yield return new WaitForSeconds(time);
         int current_level = PlayerPrefs.GetInt(PlayerPrefHelper.CURRENT_LEVEL);
-        int current_mode;
-        current_mode = PlayerPrefs.GetInt(PlayerPrefHelper.CURRENT_MODE);
+        int current_mode = PlayerPrefs.GetInt(PlayerPrefHelper.CURRENT_MODE);
         // Completing adds one star, and a second is added if no more bullets were used than there
         // are bottles. Together with Start's star and the possible timer loss, this gives 2 or 3.
         levelStars++;

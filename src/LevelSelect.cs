@@ -107,7 +107,7 @@ public class LevelSelect : MonoBehaviour
             {
                 t2 = "0" + Mathf.Floor(Seconds).ToString();
             }
-            ArrivalbestTime[i].text = (t1 + ":" + t2).ToString();
+            ArrivalbestTime[i].text = t1 + ":" + t2;
         }
     }
     /// <summary>
@@ -169,7 +169,7 @@ public class LevelSelect : MonoBehaviour
             {
                 t2 = "0" + Mathf.Floor(Seconds).ToString();
             }
-            ArrivalbestTime[i].text = (t1 + ":" + t2).ToString();
+            ArrivalbestTime[i].text = t1 + ":" + t2;
         }
 
     }

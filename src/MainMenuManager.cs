@@ -396,7 +396,7 @@ public class MainMenuManager : MonoBehaviour
             }
             else
             {
-                GameManager._Instance.LoadLevel(("Mode" + PlayerPrefs.GetInt(PlayerPrefHelper.CURRENT_MODE)));
+                GameManager._Instance.LoadLevel("Mode" + PlayerPrefs.GetInt(PlayerPrefHelper.CURRENT_MODE));
             }
         }
     }
@@ -413,7 +413,7 @@ public class MainMenuManager : MonoBehaviour
             GameManager._Instance.LoadLevel("Mode" + PlayerPrefs.GetInt(PlayerPrefHelper.CURRENT_MODE) + "Level" + level, UnityEngine.SceneManagement.LoadSceneMode.Additive);
         }
         else
-                GameManager._Instance.LoadLevel(("Mode" + PlayerPrefs.GetInt(PlayerPrefHelper.CURRENT_MODE)));
+                GameManager._Instance.LoadLevel("Mode" + PlayerPrefs.GetInt(PlayerPrefHelper.CURRENT_MODE));
     }
     /// <summary>
     /// This only records the level and opens the prompt; extraCoin does the loading.
@@ -477,7 +477,7 @@ public class MainMenuManager : MonoBehaviour
     private IEnumerator LoadLevel()
     {
         yield return new WaitForSeconds(1f);
-        ao = UnityEngine.SceneManagement.SceneManager.LoadSceneAsync(("Mode" + PlayerPrefs.GetInt(PlayerPrefHelper.CURRENT_MODE)));
+        ao = UnityEngine.SceneManagement.SceneManager.LoadSceneAsync("Mode" + PlayerPrefs.GetInt(PlayerPrefHelper.CURRENT_MODE));
         ao.allowSceneActivation = false;
         while (!ao.isDone)
         {

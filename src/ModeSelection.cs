@@ -20,14 +20,14 @@ public class ModeSelection : MonoBehaviour
         for (int i = 0; i < mode.Length; i++)
         {
             int stars = 0;
-            for (int j = 0; j < PlayerPrefHelper.getLevelUnlocked((i + 1)); j++)
+            for (int j = 0; j < PlayerPrefHelper.getLevelUnlocked(i + 1); j++)
             {
-                stars = stars + PlayerPrefHelper.getLevelStar(i + 1, (j + 1));
+                stars = stars + PlayerPrefHelper.getLevelStar(i + 1, j + 1);
             }
             starsTextMode[i].text = stars+"";
 
 
-            if (PlayerPrefHelper.getModeUnlocked((i+1)))
+            if (PlayerPrefHelper.getModeUnlocked(i + 1))
             {
                 lokedImages[i].gameObject.SetActive(false);
             }

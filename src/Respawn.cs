@@ -16,7 +16,7 @@ public class Respawn : MonoBehaviour
             if (other.tag == "AI" || other.tag == "Car Collider" || other.tag == "wheel" || other.tag == "playercollider")
             {
                 // Hits from this car's own colliders are ignored by comparing root transforms.
-                if (transform.root.transform != other.transform.root.transform)
+                if (transform.root != other.transform.root)
                 {
                     // Advancing past the last waypoint wraps to index 0.
                     if (AICarObj.currentPathObj >= AICarObj.path.Length - 1)

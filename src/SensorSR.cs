@@ -18,7 +18,7 @@ public class SensorSR : MonoBehaviour
         if (other.gameObject.tag != "road" && other.gameObject.tag != "AI" && other.gameObject.tag != "sensor")
         {
             // Contacts with colliders under this car's own root are ignored.
-            if (transform.root.transform != other.transform.root.transform)
+            if (transform.root != other.transform.root)
             {
                 // The sensor is chosen by GameObject name, so renaming a sensor object silently
                 // stops its flag from changing.
@@ -66,7 +66,7 @@ public class SensorSR : MonoBehaviour
     {
         if (other.gameObject.tag != "road" && other.gameObject.tag != "AI" && other.gameObject.tag != "sensor")
         {
-            if (transform.root.transform != other.transform.root.transform)
+            if (transform.root != other.transform.root)
             {
                 if (gameObject.name == "BRSensor")
                 {

@@ -444,8 +444,8 @@ public class ShootingMechanism : MonoBehaviour
     {
         Debug.Log("camera Follow Start");
        
-        slowMotionCamera.transform.parent.parent.gameObject.transform.rotation = transform.rotation;
-        slowMotionCamera.transform.parent.parent.transform.position = transform.position - offsetBulletCamera;
+        slowMotionCamera.transform.parent.parent.rotation = transform.rotation;
+        slowMotionCamera.transform.parent.parent.position = transform.position - offsetBulletCamera;
         slowMotionCamera.transform.parent.localPosition = Vector3.zero;
         slowMotionCamera.transform.parent.localRotation = Quaternion.identity;
         PlayerCamera.enabled = false;

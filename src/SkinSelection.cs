@@ -166,7 +166,6 @@ public class SkinSelection : MonoBehaviour
         int gunSkinNo = PlayerPrefs.GetInt(PlayerPrefHelper.SELECTED_GUN_INDEX);
         currentGunIndex = gunSkinNo;
         int skinIndex = PlayerPrefHelper.getGunSkinIndex(gunSkinNo);
-        int buttonId = 0;
 
         for (int i = 0; i < gunSelection.allGuns[gunSkinNo].skins.Length; i++)
         {

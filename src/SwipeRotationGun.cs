@@ -96,7 +96,6 @@ public class SwipeRotationGun : TouchLogic
     {
         if (Input.GetAxis("Mouse X") != 0.0f && Input.GetMouseButton(0))
         {
-            Vector3 angle = targetPlayer.transform.eulerAngles;
             x -= Input.GetAxisRaw("Mouse Y") * Time.deltaTime * SwipeRotateSpeed * 20;
             x -= Input.GetAxisRaw("Mouse Y") * Time.deltaTime * SwipeRotateSpeed * 20;
             y += Input.GetAxisRaw("Mouse X") * Time.deltaTime * SwipeRotateSpeed * 20;
