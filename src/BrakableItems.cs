@@ -6,13 +6,13 @@ using UnityEngine;
 /// </summary>
 public class BrakableItems : MonoBehaviour
 {
-    Rigidbody carObj;
+    Rigidbody itemRigidbody;
     bool iscolling = false;
-    Vector3 carPosition;
+    Vector3 startPosition;
     void Start()
     {
-        carObj = GetComponent<Rigidbody>();
-        carPosition = transform.position;
+        itemRigidbody = GetComponent<Rigidbody>();
+        startPosition = transform.position;
     }
 
     // Update is called once per frame
@@ -41,7 +41,7 @@ public class BrakableItems : MonoBehaviour
 
     public void Reposition()
     {
-        transform.position = carPosition;
+        transform.position = startPosition;
         this.gameObject.SetActive(true);
         iscolling = false;
     }

@@ -19,14 +19,14 @@ public class Bullet : MonoBehaviour
     /// Any hit destroys the bullet 0.1 seconds later. Only colliders tagged "Static" spawn the
     /// gun's hit effect, placed at the first contact with the prefab's own rotation.
     /// </summary>
-    void OnCollisionEnter(Collision outher)
+    void OnCollisionEnter(Collision other)
     {
         Debug.Log("collid bullet");
-        if (outher.collider.tag == "Static")
+        if (other.collider.tag == "Static")
         {
             Debug.Log("collid bullet");
             GameObject bulletHit = gun.bulletHitParicleObject;
-            Instantiate(bulletHit, outher.contacts[0].point, bulletHit.transform.rotation);
+            Instantiate(bulletHit, other.contacts[0].point, bulletHit.transform.rotation);
         }
         Destroy(gameObject, 0.1f);
     }

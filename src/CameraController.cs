@@ -7,12 +7,12 @@ public class CameraController : MonoBehaviour
     [Range(0, 1)]
     private float _lerpRate;
     private float _xRotation;
-    private float _yYRotation;
+    private float _yRotation;
 
     private void Rotate(float xMovement, float yMovement)
     {
         _xRotation += xMovement;
-        _yYRotation += yMovement;
+        _yRotation += yMovement;
     }
     void Start()
     {
@@ -24,7 +24,7 @@ public class CameraController : MonoBehaviour
         // Stored input decays toward zero by _lerpRate each frame (0 keeps it, 1 clears it), so
         // turning eases out after the mouse stops.
         _xRotation = Mathf.Lerp(_xRotation, 0, _lerpRate);
-        _yYRotation = Mathf.Lerp(_yYRotation, 0, _lerpRate);
+        _yRotation = Mathf.Lerp(_yRotation, 0, _lerpRate);
 
 
         // The camera circles the target by the stored input, and LookAt then turns it to face the

@@ -8,21 +8,21 @@ public class CarSwitch : MonoBehaviour
 
 	public void CurrentCarActive(int current)
 	{
-		int num = 0;
-		foreach (Transform obj in Cars)
+		int index = 0;
+		foreach (Transform car in Cars)
 		{
-			if (current == num)
+			if (current == index)
 			{
-				MyCamera.GetComponent<VehicleCamera>().target = obj;
+				MyCamera.GetComponent<VehicleCamera>().target = car;
 				MyCamera.GetComponent<VehicleCamera>().Switch = 0;
-				MyCamera.GetComponent<VehicleCamera>().cameraSwitchView = obj.GetComponent<VehicleControl>().carSetting.cameraSwitchView;
-				obj.GetComponent<VehicleControl>().activeControl = true;
+				MyCamera.GetComponent<VehicleCamera>().cameraSwitchView = car.GetComponent<VehicleControl>().carSetting.cameraSwitchView;
+				car.GetComponent<VehicleControl>().activeControl = true;
 			}
 			else
 			{
-				obj.GetComponent<VehicleControl>().activeControl = false;
+				car.GetComponent<VehicleControl>().activeControl = false;
 			}
-			num++;
+			index++;
 		}
 	}
 }

@@ -75,8 +75,8 @@ public class GameManager : MonoBehaviour
                 loadingAmount += Time.deltaTime * 0.3f;
                 loadingBarImage.fillAmount = loadingAmount;
                 // This maps fill 0..1 onto a glow x of -770..+770; at fill 0.5 the glow sits at 0.
-                float posY = loadingAmount * 2 * 770 - 770;
-                Vector3 pos = new Vector3(posY, loadingBarGlow.localPosition.y, loadingBarGlow.localPosition.z);
+                float posX = loadingAmount * 2 * 770 - 770;
+                Vector3 pos = new Vector3(posX, loadingBarGlow.localPosition.y, loadingBarGlow.localPosition.z);
                 loadingBarGlow.localPosition = pos;
 				// Levels 1 to 9 get a leading zero, so level 7 reads "LEVEL 07".
 				if(PlayerPrefs.GetInt(PlayerPrefHelper.CURRENT_LEVEL)<=9)

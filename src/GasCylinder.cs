@@ -26,9 +26,9 @@ public class GasCylinder : MonoBehaviour
         Collider[] colliders = Physics.OverlapSphere(transform.position, ExplosionEfectRadius);
         // Created as a child, then detached and placed at the cylinder, so the effect outlives the
         // cylinder destroyed 3 seconds later.
-        GameObject sparicle = Instantiate(ExplosionParticalPrefab, this.transform);
-        sparicle.transform.parent = null;
-        sparicle.transform.position = this.transform.position;
+        GameObject explosionParticle = Instantiate(ExplosionParticalPrefab, this.transform);
+        explosionParticle.transform.parent = null;
+        explosionParticle.transform.position = this.transform.position;
         _audioManaegr.playAudioOneShot(explosionAudio);
         foreach (Collider hit in colliders)
         {

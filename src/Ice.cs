@@ -32,16 +32,16 @@ public class Ice : MonoBehaviour
       
     }
 
-    void OnCollisionEnter(Collision outher)
+    void OnCollisionEnter(Collision other)
     {
         // Only impacts faster than iceMinimumStrongPower count. Weaker touches leave the ice
         // untouched.
-        if (outher.relativeVelocity.magnitude > iceMinimumStrongPower)
+        if (other.relativeVelocity.magnitude > iceMinimumStrongPower)
         {
-            Debug.Log(outher.collider.name + "  power::"+ outher.relativeVelocity.magnitude);
+            Debug.Log(other.collider.name + "  power::"+ other.relativeVelocity.magnitude);
             // The speed of the impact is the damage. With total 20 and one-hit 5, an impact of 16
             // leaves 4, and since 4 - 5 <= 0 the block is destroyed.
-            iceTotalPower -= outher.relativeVelocity.magnitude;
+            iceTotalPower -= other.relativeVelocity.magnitude;
             if ((iceTotalPower - iceOneHitPowe) <= 0)
             {
                 Destroy(this.gameObject);

@@ -451,17 +451,17 @@ public class LevelUIManager : MonoBehaviour
         {
             cashEarned = 2 * cashEarned;
         }
-        int currnetLevel = PlayerPrefs.GetInt(PlayerPrefHelper.CURRENT_LEVEL, 0);
-        int currnetMode = PlayerPrefs.GetInt(PlayerPrefHelper.CURRENT_MODE, 0);
+        int currentLevel = PlayerPrefs.GetInt(PlayerPrefHelper.CURRENT_LEVEL, 0);
+        int currentMode = PlayerPrefs.GetInt(PlayerPrefHelper.CURRENT_MODE, 0);
 
         // Level 20 is the last level of a mode. Finishing mode 1 moves the saved progress to mode
         // 2, level 1.
-        if (currnetLevel == 20)
+        if (currentLevel == 20)
         {
             LevelCompleteText.text = "TRAINING COMPLETE";
             LevelCompletNextButton.SetActive(false) ;
         
-            if (currnetMode==1) {
+            if (currentMode==1) {
                 PlayerPrefs.SetInt(PlayerPrefHelper.CURRENT_LEVEL, 1);
                 PlayerPrefs.SetInt(PlayerPrefHelper.CURRENT_MODE, 2);
                 LevelCompleteNext_newMode.SetActive(true);

@@ -163,13 +163,13 @@ public class SkinSelection : MonoBehaviour
         // Raised z is -9.25 here, and OnDisable restores -9.33.
         yPostion = new Vector3(currentGunViewPosition.x, changePostionInY, -9.25f);
 
-        int gunSkinNo = PlayerPrefs.GetInt(PlayerPrefHelper.SELECTED_GUN_INDEX);
-        currentGunIndex = gunSkinNo;
-        int skinIndex = PlayerPrefHelper.getGunSkinIndex(gunSkinNo);
+        int gunIndex = PlayerPrefs.GetInt(PlayerPrefHelper.SELECTED_GUN_INDEX);
+        currentGunIndex = gunIndex;
+        int skinIndex = PlayerPrefHelper.getGunSkinIndex(gunIndex);
 
-        for (int i = 0; i < gunSelection.allGuns[gunSkinNo].skins.Length; i++)
+        for (int i = 0; i < gunSelection.allGuns[gunIndex].skins.Length; i++)
         {
-            gunskinImages[i].sprite = gunSelection.allGuns[gunSkinNo].skinsImage[i];
+            gunskinImages[i].sprite = gunSelection.allGuns[gunIndex].skinsImage[i];
         }
 
         GunNameText.text = gunSelection.GunNameText.text; 
@@ -184,7 +184,7 @@ public class SkinSelection : MonoBehaviour
 
         // Panel bottom offset depends on skin count: 4 gives -198, 5 gives -470, 6 gives -736. Any
         // other count leaves the offsets unchanged.
-        switch (gunSelection.allGuns[gunSkinNo].skins.Length)
+        switch (gunSelection.allGuns[gunIndex].skins.Length)
         {
             case 4:
 
@@ -206,7 +206,7 @@ public class SkinSelection : MonoBehaviour
                 break; 
         }
 
-        for (int i = 0; i < gunSelection.allGuns[gunSkinNo].skins.Length; i++)
+        for (int i = 0; i < gunSelection.allGuns[gunIndex].skins.Length; i++)
         {
             Debug.Log("Active object" + i);
             buttonsObject[i].SetActive(true);

@@ -16,7 +16,7 @@ public class SwipeRotation : TouchLogic
     public bool isFreeMoveY = false;
     float x, y, xx, yy;
     ReloadGunUI _reloadGun;
-    bool isMinisMax;
+    bool isYRangeWrapped;
     [Header("Accelometer Values")]
     public float AccelometerRotationSpeed = 10.0F;
     float AccelerometerUpdateInterval = 1.0f / 100.0f;
@@ -37,7 +37,7 @@ public class SwipeRotation : TouchLogic
         {
             maxY = maxY + 360;
             yy=y = y < minY ? y + 360 : y;
-            isMinisMax = true;
+            isYRangeWrapped = true;
         }
         Debug.Log("start after y value" + y);
     }
@@ -72,7 +72,7 @@ public class SwipeRotation : TouchLogic
 
         if (isFreeMoveY)
         {
-            if (!isMinisMax)
+            if (!isYRangeWrapped)
             {
                 // Wrapping only happens on an unshifted range. Clamp below still limits the
                 // result.
@@ -99,7 +99,7 @@ public class SwipeRotation : TouchLogic
             x -= Input.GetAxisRaw("Mouse Y") * Time.deltaTime * SwipeRotateSpeed * 20;
             y += Input.GetAxisRaw("Mouse X") * Time.deltaTime * SwipeRotateSpeed * 20;
             y += Input.GetAxisRaw("Mouse X") * Time.deltaTime * SwipeRotateSpeed * 20;
-            if (!isMinisMax)
+            if (!isYRangeWrapped)
             {
                 if (y <= -0.01 )
                 {

@@ -15,7 +15,7 @@ public class SwipeRotationGun : TouchLogic
     public bool isFreeMoveY = false;
     float x, y, xx, yy;
     ReloadGunUI _reloadGun;
-    bool isMinisMax;
+    bool isYRangeWrapped;
     [Header("Accelometer Values")]
     public float AccelometerRotationSpeed = 10.0F;
     float AccelerometerUpdateInterval = 1.0f / 100.0f;
@@ -35,7 +35,7 @@ public class SwipeRotationGun : TouchLogic
         {
             maxY = maxY + 360;
             yy = y = y < minY ? y + 360 : y;
-            isMinisMax = true;
+            isYRangeWrapped = true;
         }
         Debug.Log("start after y value" + y);
     }
@@ -74,7 +74,7 @@ public class SwipeRotationGun : TouchLogic
 
         if (isFreeMoveY)
         {
-            if (!isMinisMax)
+            if (!isYRangeWrapped)
             {
                 // Wrapping only happens on an unshifted range, before the clamp.
                 if (y <= -0.01)
@@ -100,7 +100,7 @@ public class SwipeRotationGun : TouchLogic
             x -= Input.GetAxisRaw("Mouse Y") * Time.deltaTime * SwipeRotateSpeed * 20;
             y += Input.GetAxisRaw("Mouse X") * Time.deltaTime * SwipeRotateSpeed * 20;
             y += Input.GetAxisRaw("Mouse X") * Time.deltaTime * SwipeRotateSpeed * 20;
-            if (!isMinisMax)
+            if (!isYRangeWrapped)
             {
                 if (y <= -0.01)
                 {
