@@ -351,7 +351,7 @@ public class CarSelect : MonoBehaviour
             gamemanagerObj.HomeMode = MainMenu.MenuMode.Training;
             PlayerPrefs.SetInt("Mode", 5);
             // Training also sets CURRENT_MODE to 1 before loading the "MainMenu" scene.
-            PlayerPrefs.SetInt(PlayerPrefHelper.CURRENT_MODE, 1);
+            PlayerPrefs.SetInt(PlayerPrefHelper.CURRENT_MODE, PlayerPrefHelper.MODE_SHOOTER);
             StartCoroutine(LoadAsynchronously("MainMenu"));
         }
     }

@@ -52,10 +52,10 @@ public class GameManager : MonoBehaviour
 		{
             Debug.Log("1232342342314");
             PlayerPrefs.SetInt(PlayerPrefHelper.IS_FIRST_TIME_OPEN, 1);
-			PlayerPrefHelper.setModeUnlocked (1);
+			PlayerPrefHelper.setModeUnlocked (PlayerPrefHelper.MODE_SHOOTER);
 
-			PlayerPrefHelper.setLevelUnLocked (1, 1);
-			PlayerPrefHelper.setLevelUnLocked (2, 1);
+			PlayerPrefHelper.setLevelUnLocked (PlayerPrefHelper.MODE_SHOOTER, 1);
+			PlayerPrefHelper.setLevelUnLocked (PlayerPrefHelper.MODE_BAR_EDITION, 1);
             // gunSName must hold at least one entry, or indexing it throws during Awake.
             PlayerPrefHelper.setGunUnLocked(gunSName[0]);
 			PlayerPrefHelper.setGunSkinUnLocked(0, 0);

@@ -220,7 +220,7 @@ public class LevelManager : MonoBehaviour
 
 
         int money = cashEarned(current_level, current_mode, levelStars);
-        if (current_level == 1 && current_mode == 1)
+        if (current_level == 1 && current_mode == PlayerPrefHelper.MODE_SHOOTER)
         {
 			Check_Achievements._Instance.UnlockAchievements (Check_Achievements._Instance.Complete_1st_mission,Check_Achievements._Instance.Complete_1st_mission_ID);
         }
@@ -233,7 +233,7 @@ public class LevelManager : MonoBehaviour
         // Level 20 is the last level, so no next level is unlocked or saved.
         if (current_level == 20)
         {
-            if (current_mode == 1)
+            if (current_mode == PlayerPrefHelper.MODE_SHOOTER)
             {
                 //do normal
 

@@ -56,7 +56,7 @@ public class LevelSelection : MonoBehaviour
 
     public void OnEnable()
     {
-        PlayerPrefHelper.setLevelUnLocked(1, 1);
+        PlayerPrefHelper.setLevelUnLocked(PlayerPrefHelper.MODE_SHOOTER, 1);
 
         int stars =0;
 

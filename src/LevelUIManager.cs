@@ -461,22 +461,22 @@ public class LevelUIManager : MonoBehaviour
             LevelCompleteText.text = "TRAINING COMPLETE";
             LevelCompletNextButton.SetActive(false) ;
         
-            if (currentMode==1) {
+            if (currentMode==PlayerPrefHelper.MODE_SHOOTER) {
                 PlayerPrefs.SetInt(PlayerPrefHelper.CURRENT_LEVEL, 1);
-                PlayerPrefs.SetInt(PlayerPrefHelper.CURRENT_MODE, 2);
+                PlayerPrefs.SetInt(PlayerPrefHelper.CURRENT_MODE, PlayerPrefHelper.MODE_BAR_EDITION);
                 LevelCompleteNext_newMode.SetActive(true);
 
             }
             
         }
-        if (!PlayerPrefHelper.getModeUnlocked(2))
+        if (!PlayerPrefHelper.getModeUnlocked(PlayerPrefHelper.MODE_BAR_EDITION))
         {
             int starCounter = 0 ;
             // Sums the stars of mode 1 levels from 1 up to one below the unlocked level. The
             // unlock panel needs strictly more than minStar.
-            for(int i=1;  i< PlayerPrefHelper.getLevelUnlocked(1); i++)
+            for(int i=1;  i< PlayerPrefHelper.getLevelUnlocked(PlayerPrefHelper.MODE_SHOOTER); i++)
             {
-                starCounter += PlayerPrefHelper.getLevelStar(1, i);
+                starCounter += PlayerPrefHelper.getLevelStar(PlayerPrefHelper.MODE_SHOOTER, i);
             }
             if(starCounter > minStar)
             {

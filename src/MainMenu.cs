@@ -141,7 +141,7 @@ public class MainMenu : MonoBehaviour
     void Start()
     {
 		// Mode 1 is unlocked on every menu load, so the first mode is always available.
-		PlayerPrefHelper.setModeUnlocked(1);
+		PlayerPrefHelper.setModeUnlocked(PlayerPrefHelper.MODE_SHOOTER);
 
 		// Both ad objects are looked up in the scene and used without null checks, so the scene
 		// has to contain them.

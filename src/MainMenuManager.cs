@@ -81,7 +81,7 @@ public class MainMenuManager : MonoBehaviour
     private bool isTap;
     private AsyncOperation ao;
     public static bool isFromTraingGamePlay;
-    private int _mode = 1;
+    private int _mode = PlayerPrefHelper.MODE_SHOOTER;
 
     public ChatboostAds chartboostObj;
     // Use this for initialization
@@ -94,16 +94,16 @@ public class MainMenuManager : MonoBehaviour
         }
         // Level 1 of mode 1 and mode 1 itself are unlocked on every load, so a fresh install
         // always has something to play.
-        PlayerPrefHelper.setLevelUnLocked(1, 1);
+        PlayerPrefHelper.setLevelUnLocked(PlayerPrefHelper.MODE_SHOOTER, 1);
         // Every load resets the current mode to 1, so Start reopens level selection for mode 1 and
         // not for the last mode played.
-        PlayerPrefs.SetInt(PlayerPrefHelper.CURRENT_MODE, 1);
+        PlayerPrefs.SetInt(PlayerPrefHelper.CURRENT_MODE, PlayerPrefHelper.MODE_SHOOTER);
     }
     void Start()
     {
         isFromTraingGamePlay = false;
         chartboostObj = FindObjectOfType<ChatboostAds>();
-        PlayerPrefHelper.setModeUnlocked(1);
+        PlayerPrefHelper.setModeUnlocked(PlayerPrefHelper.MODE_SHOOTER);
 
         addBackButtonEvents();
         if (GameObject.Find("Camera LevelManager") != null)
